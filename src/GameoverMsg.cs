@@ -1,0 +1,5 @@
+using UnityEngine;
+public class GameoverMsg
+{
+    public bool IsWin;
+}

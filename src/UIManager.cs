@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIManager : ManagerBase
+{
+    public static UIManager Instance;
+    void Awake()
+    {
+        Instance = this;
+    }
+}

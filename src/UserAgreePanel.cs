@@ -1,0 +1,95 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UserAgreePanel : UIBase
+{
+    private TextAsset testTxt;     //声明TextAsset类型
+    private Button UserAgreeBtn;
+    private Button PrivacyPolicyBtn;
+    private Button NoUseBtn;
+    private Button AgreeBtn;
+    private Image ShowImg;
+    private Button closeBtn;
+    private Text showtxt;
+    // Start is called before the first frame update
+    void Start()
+    {
+        UserAgreeBtn = transform.Find("textBtn/UserAgreeBtn").GetComponent<Button>();
+        PrivacyPolicyBtn = transform.Find("textBtn/PrivacyPolicyBtn").GetComponent<Button>();
+        NoUseBtn = transform.Find("NoUseBtn").GetComponent<Button>();
+        AgreeBtn = transform.Find("AgreeBtn").GetComponent<Button>();
+        closeBtn = transform.Find("ShowImg/closeBtn").GetComponent<Button>();
+        ShowImg = transform.Find("ShowImg").GetComponent<Image>();
+        showtxt = ShowImg.transform.Find("Scroll View/Viewport/Content/showtxt").GetComponent<Text>();
+
+        AgreeBtn.onClick.AddListener(() =>
+        {
+            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            this.gameObject.SetActive(false);
+        });
+        NoUseBtn.onClick.AddListener(() =>
+        {
+            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Application.Quit();
+        });
+        UserAgreeBtn.onClick.AddListener(() =>
+        {
+            ShowUserAgreeTxt();
+            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+        });
+        PrivacyPolicyBtn.onClick.AddListener(() =>
+        {
+            ShowPrivacyPolicyTxt();
+            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+        });
+        closeBtn.onClick.AddListener(() =>
+        {
+            ShowImg.gameObject.SetActive(false);
+            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+        });
+    }
+
+    void ShowUserAgreeTxt()
+    {
+        if (Setplatom.instance.platformEnum == PlatformEnum.ANDROID_XIAOMI)
+        {
+            Application.OpenURL("https://policy.example/policy/serviceAgreement.html");
+        }
+        else
+        {
+            showtxt.text = "";
+            //实例化TextAsset对象
+            testTxt = Resources.Load<TextAsset>("file/UserAgreement");
+            ShowImg.gameObject.SetActive(true);
+            showtxt.text = testTxt.text;
+            ShowImg.transform.Find("titleTxt").GetComponent<Text>().text = "《用户协议》";
+            int height = (((testTxt.text.Length / 10) + 1) * 17);
+            showtxt.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(showtxt.transform.parent.GetComponent<RectTransform>().sizeDelta.x, height + 133);
+            showtxt.transform.parent.GetComponent<RectTransform>().localPosition = new UnityEngine.Vector3(showtxt.transform.parent.GetComponent<RectTransform>().localPosition.x, 0, 0);
+            showtxt.GetComponent<RectTransform>().sizeDelta = new Vector2(showtxt.GetComponent<RectTransform>().sizeDelta.x, height);
+            showtxt.GetComponent<RectTransform>().localPosition = new UnityEngine.Vector3(showtxt.GetComponent<RectTransform>().localPosition.x, -height / 2, 0);
+        }
+    }
+    void ShowPrivacyPolicyTxt()
+    {
+        if (Setplatom.instance.platformEnum == PlatformEnum.ANDROID_XIAOMI)
+        {
+            Application.OpenURL("https://policy.example/policy/privacyPolicy.html");
+        }
+        else
+        {
+            showtxt.text = "";
+            //实例化TextAsset对象
+            testTxt = Resources.Load<TextAsset>("file/PrivacyPolicy");
+            ShowImg.gameObject.SetActive(true);
+            showtxt.text = testTxt.text;
+            ShowImg.transform.Find("titleTxt").GetComponent<Text>().text = "《隐私保护指引》";
+            int height = (((testTxt.text.Length / 10) + 1) * 17);
+            showtxt.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(showtxt.transform.parent.GetComponent<RectTransform>().sizeDelta.x, height + 133);
+            showtxt.transform.parent.GetComponent<RectTransform>().localPosition = new UnityEngine.Vector3(showtxt.transform.parent.GetComponent<RectTransform>().localPosition.x, 0, 0);
+            showtxt.GetComponent<RectTransform>().sizeDelta = new Vector2(showtxt.GetComponent<RectTransform>().sizeDelta.x, height);
+            showtxt.GetComponent<RectTransform>().localPosition = new UnityEngine.Vector3(showtxt.GetComponent<RectTransform>().localPosition.x, -height / 2, 0);
+        }
+    }
+
+}
