@@ -15,7 +15,7 @@ public class BigMapPanel : UIBase
     Transform mainPanel;
     void Awake()
     {
-        Bind(new int[] { LevelEvent.Clear_Expect_Panel });
+        Bind(new int[] { UIEvent.ENTER_BIGMAP });
     }
 
     void Start()
@@ -35,16 +35,17 @@ public class BigMapPanel : UIBase
         level1Btn.onClick.AddListener(() => { EnterGame(1); });
         level2Btn.onClick.AddListener(() => { EnterGame(2); });
         level3Btn.onClick.AddListener(() => { EnterGame(3); });
+        level4Btn.onClick.AddListener(() => { Expect(); });
         SetBtn.onClick.AddListener(() =>
         {
-            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             transform.Find("SetPanel").gameObject.SetActive(true);
         });
         for (int i = 0; i < cfgs.Count; i++)
         {
             transform.Find("Scroll/Viewport/Content").GetChild(i + 2).gameObject.SetActive(true);
         }
-        Dispatch(AreaCode.LEVEL, LevelEvent.Clear_Expect_Panel, null);
+        Dispatch(AreaCode.UI, UIEvent.ENTER_BIGMAP, null);
 
     }
 
@@ -53,7 +54,7 @@ public class BigMapPanel : UIBase
         base.Execute(eventCode, message);
         switch (eventCode)
         {
-            case LevelEvent.Clear_Expect_Panel:
+            case UIEvent.ENTER_BIGMAP:
                 if (LevelCtrl.Instance.CompleteLevel == 0)
                 {
                     level1Btn.GetComponent<Image>().sprite = Resources.Load<Sprite>("texture/guanka1");
@@ -114,13 +115,13 @@ public class BigMapPanel : UIBase
         LevelCtrl.Instance.CurrentLevel = gameId;
         mainPanel.gameObject.SetActive(true);
 
-        Dispatch(AreaCode.UI, UIEvent.Add_UIPanle, gameId);
+        Dispatch(AreaCode.LEVEL, LevelEvent.INIT_MAP, gameId);
         if (gameId == 1||gameId==2)
         {
-            Dispatch(AreaCode.CHAT, 11, null);
+            Dispatch(AreaCode.UI, 11, null);
 
         }
-        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_SOUND, "click");
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
         this.gameObject.SetActive(false);
 
     }

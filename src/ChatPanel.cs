@@ -21,7 +21,7 @@ public class ChatPanel : UIBase
     Button ChangedBtn;
     void Awake()
     {
-        Bind(new int[] { 3, ChatEvent.YOU_ARE_REQUESTED, ChatEvent.STOP_SKIP_BTN_PLAY, 14 });
+        Bind(new int[] { 3, UIEvent.SEND_NEXT_GUIDE, UIEvent.CLOSE_CHATPANEL, 14 });
     }
     void Start()
     {
@@ -39,9 +39,9 @@ public class ChatPanel : UIBase
         SkipBtn.onClick.AddListener(() => 
         {
             isTxtAllShow = true;
-            Dispatch(AreaCode.CHAT, 15, null);
-            Dispatch(AreaCode.CHAT, ChatEvent.CONTINUE_STATEMENT, null);
-            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.UI, 15, null);
+            Dispatch(AreaCode.UI, UIEvent.APPLY_NEXT_GUIDE, null);
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             SkipBtn.gameObject.SetActive(false);
         });
 
@@ -49,13 +49,13 @@ public class ChatPanel : UIBase
         //人物对话
         rolekuangImg.transform.Find("btn").GetComponent<Button>().onClick.AddListener(
             () => {
-                Dispatch(AreaCode.CHAT, ChatEvent.CONTINUE_STATEMENT, null);
-                Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_SOUND, "click");
+                Dispatch(AreaCode.UI, UIEvent.APPLY_NEXT_GUIDE, null);
+                Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             });
         carkuangImg.transform.Find("btn").GetComponent<Button>().onClick.AddListener(
             () => {
-                Dispatch(AreaCode.CHAT, ChatEvent.CONTINUE_STATEMENT, null);
-                Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_SOUND, "click"); 
+                Dispatch(AreaCode.UI, UIEvent.APPLY_NEXT_GUIDE, null);
+                Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click"); 
             });
 
         ChangedBtn = transform.parent.Find("ChangedBtn").GetComponent<Button>();
@@ -158,7 +158,7 @@ public class ChatPanel : UIBase
 
             case 3:
                 cfgs = new Dictionary<string, Chat>();
-                Dispatch(AreaCode.CHAT, 11, null);
+                Dispatch(AreaCode.UI, 11, null);
                 if (LevelCtrl.Instance.CurrentLevel == 1)
                 {
                     cfgs.Clear();
@@ -173,12 +173,12 @@ public class ChatPanel : UIBase
                 ContinueChatBtn(chat_1);
                 SkipBtn.gameObject.SetActive(true);
                 break;
-            case ChatEvent.YOU_ARE_REQUESTED:
+            case UIEvent.SEND_NEXT_GUIDE:
                 Chat chat = (Chat)message;
                 ContinueChatBtn(chat);
                 SkipBtn.gameObject.SetActive(true);
                 break;
-            case ChatEvent.STOP_SKIP_BTN_PLAY:
+            case UIEvent.CLOSE_CHATPANEL:
                 rolekuangImg.gameObject.SetActive(false);
                 roleImg.gameObject.SetActive(false);
                 carkuangImg.gameObject.SetActive(false);
@@ -205,6 +205,6 @@ public class ChatPanel : UIBase
         yield return new WaitForSeconds(2f);
         SkipBtn.gameObject.SetActive(true);
         RuningMaskPanel.gameObject.SetActive(false);
-        Dispatch(AreaCode.CHAT, ChatEvent.CONTINUE_STATEMENT, null);
+        Dispatch(AreaCode.UI, UIEvent.APPLY_NEXT_GUIDE, null);
     }
 }

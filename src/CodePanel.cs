@@ -11,7 +11,7 @@ public class CodePanel : UIBase
     int module = 1;
     void Awake()
     {
-        Bind(new int[] { CodeEvent.START_CAR_MOVE, CodeEvent.CLEAR_CODE, CodeEvent.CODE_BTN_REPLY, CodeEvent.CODE_BTN_CURRENT_CHANGE });
+        Bind(new int[] { UIEvent.START_BTN, UIEvent.CLEAR_CODE, UIEvent.DELETE_BTN, UIEvent.HIGHLIGHTCODEMODULE });
     }
     void Start()
     {
@@ -27,17 +27,17 @@ public class CodePanel : UIBase
         base.Execute(eventCode, message);
         switch (eventCode)
         {
-            case CodeEvent.START_CAR_MOVE:
+            case UIEvent.START_BTN:
                 StartMove();
                 break;
-            case CodeEvent.CLEAR_CODE:
+            case UIEvent.CLEAR_CODE:
                 clearCode();
                 break;
-            case CodeEvent.CODE_BTN_REPLY:
+            case UIEvent.DELETE_BTN:
                 int type = (int)message;
                 DeleteBtn(type);
                 break;
-            case CodeEvent.CODE_BTN_CURRENT_CHANGE:
+            case UIEvent.HIGHLIGHTCODEMODULE:
                 HighCodeModule(module);
                 if (CodeModuleList[module-1] == 1)
                 {
@@ -115,7 +115,7 @@ public class CodePanel : UIBase
             }
 
         }
-        Dispatch(AreaCode.ROLE, RoleEvent.FILL_RUN_QUEUE_WITH_CODE_LIST, RunList);
+        Dispatch(AreaCode.CHARACTOR, CharatorEvent.SEND_MOVEID_LIST, RunList);
         LevelCtrl.Instance.SetSteps(content.transform.childCount);
     }
     public void AddBtnUnit(btnEnum btnenum)

@@ -27,7 +27,7 @@ public class DragCount : DragBtn
         curRecTran.Find("Text").GetComponent<Text>().text = ((int)countenum).ToString();
         curRecTran.parent = content.transform.parent;
 
-        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_SOUND, "click");
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
     }
     public override void OnDrag(PointerEventData eventData)
     {

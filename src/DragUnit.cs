@@ -80,7 +80,7 @@ public class DragUnit : DragBtn
             trashPanel.Find("ImgClose").gameObject.SetActive(false);
             trashPanel.Find("imgOpen").gameObject.SetActive(false);
 
-            Dispatch(AreoSystem.MainGameSystem, ExecuteEvent.DeleteBtn, curRecTran.GetComponent<DragUnit>().type);
+            Dispatch(AreaCode.UI, UIEvent.DELETE_BTN, curRecTran.GetComponent<DragUnit>().type);
             Destroy(curRecTran.gameObject);
 
         }

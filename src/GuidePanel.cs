@@ -38,7 +38,7 @@ public class GuidePanel : UIBase
             }
             btn_i++;
         });
-        Bind(AreaEvent.OpenGuide, GuideEvent.InitHand, GuideEvent.DealApply, GuideEvent.SetDragPosMask, GuideEvent.CancelMask, GuideEvent.NextChat);
+        Bind(UIEvent.START_GUIDE, UIEvent.SET_GUIDE_BTN, UIEvent.APPLY_NEXT_GUIDE, UIEvent.SETACTIVEMASK, UIEvent.HIDEMASK, UIEvent.SET_CHATID);
 
     }
 
@@ -75,7 +75,7 @@ public class GuidePanel : UIBase
             ChangedBtn.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
             ChangedBtn.GetComponent<Image>().color = new Color(1, 1, 1, 0);
             SetTargetBtn(ChangedBtn);
-            Dispatch(AreoSystem.MainGameSystem, ArtEvent.ChangeTurningPointIcon);
+            Dispatch(AreaCode.UI, ArtEvent.ChangeTurningPointIcon);
         }
         if (btn_i == 4)
         {
@@ -104,19 +104,19 @@ public class GuidePanel : UIBase
         base.Execute(eventCode, message);
         switch (eventCode)
         {
-            case AreaEvent.OpenGuide:
+            case UIEvent.START_GUIDE:
                 ChatPanel.gameObject.SetActive(true);
                 WinConditionPanel.gameObject.SetActive(true);
                 Init((int)message);
                 break;
-            case GuideEvent.InitHand:
+            case UIEvent.SET_GUIDE_BTN:
                 int btnId = (int)message;
                 SetInitBtn(btnId);
                 break;
-            case GuideEvent.DealApply:
+            case UIEvent.APPLY_NEXT_GUIDE:
                 DealApply();
                 break;
-            case GuideEvent.SetDragPosMask:
+            case UIEvent.SETACTIVEMASK:
                 if (!MaskRect.gameObject.activeSelf)
                 {
                     MaskRect.gameObject.SetActive(true);
@@ -125,11 +125,11 @@ public class GuidePanel : UIBase
                 ChangedBtn.GetComponent<Image>().color = new Color(1, 1, 1, 0);
                 SetTargetBtn(ChangedBtn, false);
                 break;
-            case GuideEvent.CancelMask:
+            case UIEvent.HIDEMASK:
                 MaskRect.gameObject.SetActive(false);
                 break;
 
-            case GuideEvent.NextChat:
+            case UIEvent.SET_CHATID:
                 if (LevelCtrl.Instance.CurrentLevel == GameConst.NickLevel)
                 {
                     if (chatId < 9)
@@ -165,7 +165,7 @@ public class GuidePanel : UIBase
         cfgs.TryGetValue(chatId.ToString(), out chat);
         if (chat.Content != null)
         {
-            Dispatch(AreoSystem.MainGameSystem, ArtEvent.ShowChat, chat);
+            Dispatch(AreaCode.UI, UIEvent.SEND_NEXT_GUIDE, chat);
         }
 
 
@@ -189,7 +189,7 @@ public class GuidePanel : UIBase
             ChangedBtn.GetComponent<RectTransform>().sizeDelta = new Vector2(700, 2016);
             ChangedBtn.GetComponent<Image>().color = new Color(1, 1, 1, 0);
             SetTargetBtn(ChangedBtn, false);
-            Dispatch(AreoSystem.MainGameSystem, ArtEvent.HighLightCodeArea);
+            Dispatch(AreaCode.UI, UIEvent.JUST_CLOSE_CHATPANEL);
         }
         if (chat.Flicker == "Road")
         {
@@ -211,12 +211,12 @@ public class GuidePanel : UIBase
         if (chat.CodeTeach == "1")
         {
             SetTargetBtn(destiBtn[0]);
-            Dispatch(AreoSystem.MainGameSystem, ArtEvent.CodedMoveAnim);
+            Dispatch(AreaCode.UI, UIEvent.CLOSE_CHATPANEL);
         }
         if (chat.CodeTeach == "2")
         {
             SetTargetBtn(destiBtn[1]);
-            Dispatch(AreoSystem.MainGameSystem, ArtEvent.CodedMoveAnim);
+            Dispatch(AreaCode.UI, UIEvent.CLOSE_CHATPANEL);
         }
         if (chatId == 4 || chatId == 8 || chatId == 10 && LevelCtrl.Instance.CurrentLevel == GameConst.NickLevel)
         {
@@ -226,7 +226,7 @@ public class GuidePanel : UIBase
         }
         if (chatId == 8 && LevelCtrl.Instance.CurrentLevel == GameConst.ShaorenLevel)
         {
-            Dispatch(AreoSystem.MainGameSystem, ArtEvent.CodedMoveAnim);
+            Dispatch(AreaCode.UI, UIEvent.CLOSE_CHATPANEL);
             MaskRect.gameObject.SetActive(false);
         }
     }

@@ -14,7 +14,7 @@ public class LosePanel : UIBase
     private Vector2 screnVector;
     private void Awake()
     {
-        Bind(AreaEvent.LoseGame);
+        Bind(UIEvent.GAMELOSE);
     }
 
     private void Start()
@@ -29,7 +29,7 @@ public class LosePanel : UIBase
     public override void Execute(int eventCode, object message)
     {
         base.Execute(eventCode, message);
-        if (eventCode == AreaEvent.LoseGame)
+        if (eventCode == UIEvent.GAMELOSE)
         {
             GameLose((int)message);
         }
@@ -40,7 +40,7 @@ public class LosePanel : UIBase
         canvas = GameObject.FindWithTag("Canvas").GetComponent<Canvas>();
         cautionImg.gameObject.SetActive(true);
 
-        Dispatch(AreoSystem.ArtSystem, ArtEvent.FrameAnim, (object)1);
+        Dispatch(AreaCode.ART, ArtEvent.FrameAnim, (object)1);
         Vector2 v;
 
         RectTransformUtility.ScreenPointToLocalPointInRectangle(
@@ -81,27 +81,27 @@ public class LosePanel : UIBase
         transform.Find("RealyLosePanel").gameObject.SetActive(true);
         cautionImg.gameObject.SetActive(false);
         RuningMaskPanel.gameObject.SetActive(false);
-        Dispatch(AreoSystem.MainGameSystem, MainGameEvent.GameIsOver);
+        Dispatch(AreaCode.UI, UIEvent.RECOVER_BTN);
     }
 
     void ExitClick()
     {
-        Dispatch(AreoSystem.AudioSystem, AudioEvent.PlayEffect, "click");
-        Dispatch(AreoSystem.GameSystem, GameEvent.Clear);
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
+        Dispatch(AreaCode.MAP, MapEvent.CLEAR_MAP);
 
-        Dispatch(AreoSystem.MainGameSystem, MainGameEvent.GameStart);
+        Dispatch(AreaCode.UI, UIEvent.CLEAR_CODE);
         transform.parent.gameObject.SetActive(false);
         transform.parent.parent.Find("BigMapPanel").gameObject.SetActive(true);
         gameObject.SetActive(false);
     }
     void RestartClick()
     {
-        Dispatch(AreoSystem.AudioSystem, AudioEvent.PlayEffect, "click");
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
         int lvId = LevelCtrl.Instance.CurrentLevel;
-        Dispatch(AreoSystem.GameSystem, GameEvent.Clear);
-        Dispatch(AreoSystem.MainGameSystem, MainGameEvent.GameStart);
+        Dispatch(AreaCode.MAP, MapEvent.CLEAR_MAP);
+        Dispatch(AreaCode.UI, UIEvent.CLEAR_CODE);
         gameObject.SetActive(false);
-        Dispatch(AreoSystem.LoadingSystem, LoadingEvent.OpenLoading, lvId);
+        Dispatch(AreaCode.LEVEL, LevelEvent.INIT_MAP, lvId);
     }
 
 

@@ -37,7 +37,7 @@ public class PromptPanel : UIBase
 
     private void Awake()
     {
-        Bind(ExecuteEvent.DropProp);
+        Bind(UIEvent.PROMPT_MSG);
     }
 
     
@@ -45,7 +45,7 @@ public class PromptPanel : UIBase
     {
         switch (eventCode)
         {
-            case ExecuteEvent.DropProp:
+            case UIEvent.PROMPT_MSG:
 
                 PromptMsg promptmsg = message as PromptMsg;
                 promptMessage(promptmsg.Text, promptmsg.color);

@@ -59,7 +59,7 @@ public class SelectDirectionUnit : DragBtn
         GameObject btnkuang = Instantiate(Resources.Load<GameObject>("prefabs/btn_kuang"));
         btnkuang.transform.parent = Content.transform;
         btnkuang.transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
-        Dispatch(AreoSystem.AudioSystem,AudioEvent.PlayEffect, "click");
+        Dispatch(AreaCode.AUDIO,AudioEvent.PLAY_EFFECT_AUDIO, "click");
     }
     public void PlusCount()
     {

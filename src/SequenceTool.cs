@@ -558,6 +558,12 @@ public static class SequenceTool
         });
     }
 
+    public enum PlayMode
+    {
+        single,//单次
+        multiple,//往返
+    }
+
     public enum LocalChange
     {
         positoin,//位置

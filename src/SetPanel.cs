@@ -78,7 +78,7 @@ public class SetPanel : UIBase
             bgMusicBtn.GetComponent<Image>().sprite = onSpri;
             bgMusicSlider.interactable = true;
             image1.sprite = music_ON;
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_BGMUSIC, "bg");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_BG_AUDIO, "bg");
         }
 
          
@@ -160,7 +160,7 @@ public class SetPanel : UIBase
         });
         effectBtn.onClick.AddListener(() =>
         {
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             effectBtnClick();
         });
         effectSlider.onValueChanged.AddListener((value) =>
@@ -169,7 +169,7 @@ public class SetPanel : UIBase
         });
         bgMusicBtn.onClick.AddListener(() =>
         {
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             bgMusicBtnClick();
         });
         bgMusicSlider.onValueChanged.AddListener((value) =>
@@ -178,18 +178,19 @@ public class SetPanel : UIBase
         });
         closeBtn.onClick.AddListener(() =>
         {
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
+            setPanelActive(false);
         });
         exitSysBtn.onClick.AddListener(() =>
         {
 
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             ExitSysBtnClick();
         });
         switchAcountBtn.onClick.AddListener(() =>
         {
 
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             switchAcountBtnClick();
         });
     }
@@ -260,7 +261,7 @@ public class SetPanel : UIBase
     void effectSliderClick(float value)
     {
         AcountManager.instance.EffectSize = value;
-        Dispatch(AreaEvent.AUDIO, AudioEvent.EFFECTOK, value);
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_VOLUME, value);
         if (value == 0)
         {
             image4.sprite = volume_OFF;
@@ -280,7 +281,7 @@ public class SetPanel : UIBase
             bgMusicBtn.GetComponent<Image>().sprite = onSpri;
             bgMusicSlider.interactable = true;
             AcountManager.instance.BgMusicOnOff = 1;
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_BGMUSIC, "bg");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_BG_AUDIO, "bg");
         }
         else
         {
@@ -288,14 +289,14 @@ public class SetPanel : UIBase
             bgMusicBtn.GetComponent<Image>().sprite = offSpri;
             bgMusicSlider.interactable = false;
             AcountManager.instance.BgMusicOnOff = 0;
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PAUSE_BGMUSIC, null);
+            Dispatch(AreaCode.AUDIO, AudioEvent.STOP_BG_AUDIO, null);
         }
     }
 
     void bgMusicSliderClick(float value)
     {
         AcountManager.instance.BgMusicSize = value;
-        Dispatch(AreaEvent.AUDIO, AudioEvent.BGMUSICOK, value);
+        Dispatch(AreaCode.AUDIO, AudioEvent.SET_BG_VOLUME, value);
         if (value == 0)
         {
             image2.sprite = volume_OFF;

@@ -27,7 +27,7 @@ public class UIBase : MonoBase
         }
     }
 
-    public void Dispatch(int areaCode, int eventCode, object message)
+    public void Dispatch(int areaCode, int eventCode, object message = null)
     {
         MsgCenter.Instance.Dispatch(areaCode, eventCode, message);
     }

@@ -24,28 +24,28 @@ public class UserAgreePanel : UIBase
 
         AgreeBtn.onClick.AddListener(() =>
         {
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             this.gameObject.SetActive(false);
         });
         NoUseBtn.onClick.AddListener(() =>
         {
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             Application.Quit();
         });
         UserAgreeBtn.onClick.AddListener(() =>
         {
             ShowUserAgreeTxt();
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
         });
         PrivacyPolicyBtn.onClick.AddListener(() =>
         {
             ShowPrivacyPolicyTxt();
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
         });
         closeBtn.onClick.AddListener(() =>
         {
             ShowImg.gameObject.SetActive(false);
-            Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
         });
     }
 

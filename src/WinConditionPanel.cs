@@ -12,15 +12,16 @@ public class WinConditionPanel : UIBase
         {
             if (LevelCtrl.Instance.CurrentLevel <= 2)
             {   //打开通讯界面
-                Dispatch(AreaEvent.UI, UIEvent.BEGIN_CHAT, null);
+                Dispatch(AreaCode.UI, UIEvent.BEGIN_CHAT, null);
                 //显示通讯界面
                 transform.parent.Find("ChatPanel").gameObject.SetActive(true);
             }
             if (LevelCtrl.Instance.CurrentLevel > 2)
             {
-                Dispatch(AreaEvent.UI, UIEvent.HIDEMASK, null);
+                Dispatch(AreaCode.UI, UIEvent.HIDEMASK, null);
             }
-            Dispatch(AreaEvent.GUIDE, GuideEvent.DRAGENTER, null);
+            Dispatch(AreaCode.LEVEL, LevelEvent.BEGIN_TIMING, null);
+            setPanelActive(false);
         });
     }
 

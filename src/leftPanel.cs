@@ -37,17 +37,17 @@ public class leftPanel : UIBase
 
     void retBtnClick()
     {
-        Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
-        Dispatch(AreaEvent.CAR, 4, null);
-        Dispatch(AreaEvent.UI, UIEvent.CLEAR_CODE, null);
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
+        Dispatch(AreaCode.MAP, MapEvent.CLEAR_MAP, null);
+        Dispatch(AreaCode.UI, UIEvent.CLEAR_CODE, null);
         transform.parent.gameObject.SetActive(false);
         transform.parent.parent.Find("BigMapPanel").gameObject.SetActive(true);
-        Dispatch(AreaEvent.UI, UIEvent.ENTER_BIGMAP, null);
+        Dispatch(AreaCode.UI, UIEvent.ENTER_BIGMAP, null);
     }
     void runBtnClick()//点击运行
     {
-        Dispatch(AreaEvent.AUDIO, AudioEvent.PLAY_SOUND, "click");
-        Dispatch(AreaEvent.UI, UIEvent.START_BTN, null);
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
+        Dispatch(AreaCode.UI, UIEvent.START_BTN, null);
         retBtn.interactable = false;
         runBtn.interactable = false;
     }

@@ -1,0 +1,5 @@
+public enum PlatformEnum
+{
+    ANDROID,
+    ANDROID_XIAOMI,
+}
