@@ -323,7 +323,7 @@ namespace UnityHost
                     if (grid == null || !grid.enabled || !o.activeInHierarchy) continue;
                     int i = 0;
                     foreach (Transform child in o.transform.children)
-                        if (child.gameObject.active) child.localPosition = new Vector3(0, -i++ * (grid.cellSize.y + grid.spacing.y), 0);
+                        if (child.gameObject.active && !child.gameObject.destroying) child.localPosition = new Vector3(0, -i++ * (grid.cellSize.y + grid.spacing.y), 0);
                 }
         }
     }
