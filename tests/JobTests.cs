@@ -124,6 +124,7 @@ public class JobTests : Play
     {
         Launch(("firstUserApp", 1), ("completeLevel", 2));
         Click(Levels + "level3Btn");
+        Wait(30);
         Click("Canvas/WinConditionPanel/closeBtn");
         Assert.False(Active("Canvas/WinConditionPanel"));
         Assert.False(Active("Canvas/MaskRect"));
