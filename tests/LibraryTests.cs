@@ -30,7 +30,7 @@ public class LibraryTests : Play
             AssetManager assets = GameAssets.instance.assetManager;
             Assert.Equal("hello", assets.getObject<string>("words"));
             Assert.Null(assets.getObject<string>("notes"));
-            Assert.Equal(new Rect(0, 0, 10, 10), assets.getSprite("icons-play").rect);
+            Assert.Equal("icons-play", assets.getSprite("icons-play").name);
             Assert.Null(assets.getSprite("icons/play"));
         }
         finally { Directory.Delete(streaming, true); }

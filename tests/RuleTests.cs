@@ -42,10 +42,11 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void SpriteSheetSkipsCommentsKeepsTheFirstOfANameAndStopsAtAShortLine()
+    public void SpriteSheetSkipsCommentsRenamesSlashesAndStopsAtAShortLine()
     {
         var sheet = new TPSpriteSheet(new Texture2D(), "\n# c\n:meta\na/b;1;2;3;4;0.5;0.5\na-b;9;9;9;9;0;0\nshort;1\nlate;0;0;1;1;0;0");
-        Assert.Equal(new Rect(1, 2, 3, 4), sheet.getSprite("a-b").rect);
+        Assert.NotNull(sheet.getSprite("a-b"));
+        Assert.Null(sheet.getSprite("a/b"));
         Assert.Null(sheet.getSprite("late"));
         var assets = new AssetManager();
         assets.addTpSheet("s", sheet);

@@ -226,7 +226,7 @@ namespace UnityHost
         {
             if (!owner.gameObject.activeInHierarchy)
             {
-                Host.Print("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Host.Print("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
             var c = new Coroutine { owner = owner, routine = routine };

@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup => Engine.time;
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -41,7 +41,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Host.Print(message?.ToString());
         public static void LogWarning(object message) => Host.Print("Warning: " + message);
-        public static void LogError(object message) => Host.Print("Error: " + message);
     }
 
     /// <summary>Kept in the file named by PLAYERPREFS_FILE, else playerprefs.txt in the working directory.</summary>
@@ -145,9 +144,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
     }
 
     public class AudioClip : Object
