@@ -120,6 +120,7 @@ namespace UnityEngine
             get => parentTransform;
             set
             {
+                if (value == parentTransform) return;
                 Vector3 world = position;
                 if (parentTransform != null) parentTransform.children.Remove(this);
                 else Engine.roots.Remove(gameObject);
