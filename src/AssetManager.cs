@@ -139,6 +139,7 @@ public class AssetManager{
             this._currentRadio = this._resIndex / this._resCount;
 
             if (this._currentRadio == 1) {
+                this._isLoading = false;
                 _progress (1);
                 _progress = null;
             } else if (this._queue.Count > 0) {

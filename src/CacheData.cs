@@ -42,7 +42,7 @@ public class CacheData {
     }
 
     public static void saveRAMData(string key, object data) {
-        RAMCacheData.Add(key, data);
+        RAMCacheData[key] = data;
     }
 
     public static void clearRAMData() {

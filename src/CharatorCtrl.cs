@@ -28,6 +28,7 @@ public class CharatorCtrl : CharactorBase
     public float carSpeed;//小车运行速度
 
     moveMsg movemsg;//发送移动消息
+    Coroutine moveCor;//正在执行的移动协程
     void Awake()
     {
         //绑定事件
@@ -267,9 +268,10 @@ public class CharatorCtrl : CharactorBase
     //接收移动指数列表
     void Move(List<int> moveList)
     {
-        // Clearing first makes a new list replace any pending commands instead of appending to
-        // them.
+        // Clearing first and stopping the running list makes a new list replace any pending
+        // commands instead of appending to them.
         moveQueue.Clear();
+        if (moveCor != null) StopCoroutine(moveCor);
         // The running mask blocks other input while commands play, and the guide mask and hand are
         // hidden.
         RuningMaskPanel.gameObject.SetActive(true);
@@ -280,7 +282,7 @@ public class CharatorCtrl : CharactorBase
         {
             moveQueue.Enqueue(moveList[i]);
         }
-        StartCoroutine(move());
+        moveCor = StartCoroutine(move());
     }
 
 

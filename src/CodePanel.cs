@@ -103,6 +103,9 @@ public class CodePanel : UIBase
     /// </summary>
     private void StartMove() {
 
+        RunList.Clear();
+        CodeModuleList.Clear();
+        module = 1;
         for (int i = 0; i < content.transform.childCount; i++)
         {
 

@@ -37,7 +37,9 @@ public class DragCount : DragBtn
             curRecTran.position = globalMousePos;
         }
 
-        GetUiDistanceY(curRecTran, content.transform.GetChild(0).GetComponent<RectTransform>());
+        if (content.transform.childCount > 0)
+            GetUiDistanceY(curRecTran, content.transform.GetChild(0).GetComponent<RectTransform>());
+        currentId = -1;
         for (int i = 0; i < content.transform.childCount; i++)
         {
 

@@ -218,7 +218,7 @@ public class GuidePanel : UIBase
             SetTargetBtn(destiBtn[1]);
             Dispatch(AreaCode.UI, UIEvent.CLOSE_CHATPANEL);
         }
-        if (chatId == 4 || chatId == 8 || chatId == 10 && LevelCtrl.Instance.CurrentLevel == GameConst.NickLevel)
+        if ((chatId == 4 || chatId == 8 || chatId == 10) && LevelCtrl.Instance.CurrentLevel == GameConst.NickLevel)
         {
             ChangedBtn.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
             ChangedBtn.GetComponent<Image>().color = new Color(1, 1, 1, 0);

@@ -201,7 +201,7 @@ public class LevelCtrl : LevelBase
     /// <returns></returns>
     public bool IsAddTimeStar()
     {
-        if (Time.realtimeSinceStartup - startTime > level.AddStarTime)
+        if (level.AddStarTime != 0 && Time.realtimeSinceStartup - startTime > level.AddStarTime)
         {
             return false;
         }
@@ -218,7 +218,7 @@ public class LevelCtrl : LevelBase
     /// <returns></returns>
     public bool IsAddStepStar()
     {
-        if (Steps > level.AddStarStep)
+        if (level.AddStarStep != 0 && Steps > level.AddStarStep)
         {
             return false;
         }

@@ -63,6 +63,9 @@ public class MapPanel : MapBase
             case MapEvent.CLEAR_MAP://清除地图
                 clearMap();
                 break;
+            case MapEvent.AGAIN_GUIDE://再次指引
+                AgainGuide();
+                break;
 
             case MapEvent.JUDGE_IF_ON_DSTI:
                 string strId_1 = message.ToString();

@@ -34,6 +34,7 @@ public class PromptPanel : UIBase
     private Text txt;
     private CanvasGroup cg;
     private float timer;
+    private Coroutine promptCor;
 
     private void Awake()
     {
@@ -69,7 +70,8 @@ public class PromptPanel : UIBase
         cg.alpha = 0;
         timer = 0;
 
-        StartCoroutine(promptAnim());      
+        if (promptCor != null) StopCoroutine(promptCor);
+        promptCor = StartCoroutine(promptAnim());      
     }
     IEnumerator promptAnim()
     {

@@ -300,7 +300,7 @@ public static class SequenceTool
     /// <returns></returns>
     public static Tweener AddRotate(this Transform my, float rotateAngle, float DurationTime, bool IsLockTime = true)
     {
-        return DOTween.To(() => rotateAngle, x => rotateAngle = x, my.rotation.z, DurationTime);
+        return my.DOLocalRotate(new Vector3(0, 0, rotateAngle), DurationTime).SetUpdate(IsLockTime);
     }
 
     /// <summary>
@@ -440,6 +440,7 @@ public static class SequenceTool
     public static void PlayTween(this Image my)
     {
         ItemInfo = my.name + my.GetType();
+        mutipleSign.TryAdd(ItemInfo, false);
         mutipleSign[ItemInfo] = !mutipleSign[ItemInfo];
         if (mutipleSign[ItemInfo])
             my.DOPlayForward();
@@ -459,8 +460,8 @@ public static class SequenceTool
     public static Tweener AddScaleOne(this Transform my, float duration, float min = 0.9f, float max = 1.1f, Ease ease = Ease.InCirc)
     {
         Number = 0;
-        my.DOScaleY(0.5f, duration).SetEase(ease).OnComplete(() => my.DOScaleY(1, duration / 2).SetEase(ease));
-        my.DOScaleX(1.5f, duration).SetEase(ease).OnComplete(() => my.DOScaleX(1f, duration / 2).SetEase(ease));
+        my.DOScaleY(min, duration).SetEase(ease).OnComplete(() => my.DOScaleY(1, duration / 2).SetEase(ease));
+        my.DOScaleX(max, duration).SetEase(ease).OnComplete(() => my.DOScaleX(1f, duration / 2).SetEase(ease));
         return DOTween.To(() => Number, x => Number = x, 1, 1.5f * duration);
 
     }

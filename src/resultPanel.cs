@@ -88,13 +88,14 @@ public class resultPanel : UIBase
         gameOverCor = StartCoroutine(over());
 
         // Star 0 is never changed. Both bonuses give three stars, one missing bonus greys star 2,
-        // and none greys stars 1 and 2.
+        // and none greys stars 1 and 2; stars 1 and 2 start full on every result.
         if (LevelCtrl.Instance.CurrentLevel == 1)
         {
             imgStars[1].sprite = Resources.Load<Sprite>("texture/wujiaoxing_1");
             imgStars[2].sprite = Resources.Load<Sprite>("texture/wujiaoxing_1");
             return;
         }
+        imgStars[1].sprite = imgStars[2].sprite = Resources.Load<Sprite>("texture/wujiaoxing_1");
         if (!LevelCtrl.Instance.IsAddStepStar() && !LevelCtrl.Instance.IsAddTimeStar())
         {
             imgStars[1].sprite = Resources.Load<Sprite>("texture/xingxing_heo");

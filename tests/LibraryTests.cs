@@ -46,6 +46,9 @@ public class LibraryTests : Play
         Assert.Equal((2, "4,4"), (best.LevelId, best.BaseMapInt));
         Assert.Null(CacheData.getLocalObject<Level>("none"));
         Assert.Same(ReadInfo.GetChat2, ReadInfo.GetChat2);
+        CacheData.saveRAMData("seen", 1);
+        CacheData.saveRAMData("seen", 2);
+        Assert.Equal(2, CacheData.getRAMData<int>("seen"));
         Assert.Equal("CodeAara", ReadInfo.GetChat["15"].HighLight);
         Assert.Equal(3, ReadInfo.GetLevel["3"].AddStarStep);
         CacheData.clearLocalData();
@@ -63,7 +66,13 @@ public class LibraryTests : Play
         SequenceTool.RepeatExcuteAct(0.1f, 0.5f, _ => repeats++);
         SequenceTool.WaitTime(0.4f, () => calls.Add("begin"), () => calls.Add("end"));
         CanvasGroup group = box.gameObject.AddComponent<CanvasGroup>().AddMutipleFade(0.2f, SequenceTool.PlayMode.multiple);
+        box.AddRotate(90, 0.2f);
+        Image image = box.gameObject.AddComponent<Image>();
+        image.AddSingleFade(0.2f, 0).Pause();
+        image.PlayTween();
         Wait(0.5f);
+        Assert.Equal(90, box.localEulerAngles.z, 0.01);
+        Assert.Equal(0, image.color.a);
         Assert.Equal(5, box.localPosition.x, 0.1);
         Assert.Equal(new[] { "begin", "end" }, calls);
         Assert.InRange(repeats, 3, 5);

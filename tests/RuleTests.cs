@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityHost;
 using Xunit;
@@ -71,6 +72,10 @@ public class RuleTests : Play
         Assert.Equal(new[] { 1f }, progress);
         Assert.Equal("1", assets.getObject<string>("one"));
         Assert.Null(assets.getObject<string>("gone"));
+        File.WriteAllText(Path.Combine(dir, "two.obj"), "2");
+        assets.enqueue(new FileInfo(Path.Combine(dir, "two.obj")));
+        assets.loadQueue(progress.Add);
+        Assert.Equal("2", assets.getObject<string>("two"));
         Directory.Delete(dir, true);
     }
 
@@ -111,6 +116,26 @@ public class RuleTests : Play
         Wait(6);
         Assert.Equal(new[] { null, "xingxing_heo", "xingxing_heo" }, Stars());
         Assert.Equal(5, PlayerPrefs.GetInt("completeLevel"));
+
+        Click("Canvas/mainPanel/resultPanel/restartBtn");
+        Click("Canvas/WinConditionPanel/closeBtn");
+        Run("F2", "L", "F3");
+        Wait(6);
+        Assert.Equal(new[] { null, "wujiaoxing_1", "wujiaoxing_1" }, Stars());
+
+        Level three = ReadInfo.GetLevel["3"];
+        var limits = (three.AddStarTime, three.AddStarStep);
+        (three.AddStarTime, three.AddStarStep) = (0, 0);
+        try
+        {
+            Click("Canvas/mainPanel/resultPanel/restartBtn");
+            Click("Canvas/WinConditionPanel/closeBtn");
+            Wait(91);
+            Run("F", "F", "L", "F3");
+            Wait(6);
+            Assert.Equal(new[] { null, "wujiaoxing_1", "wujiaoxing_1" }, Stars());
+        }
+        finally { (three.AddStarTime, three.AddStarStep) = limits; }
     }
 
     [Fact]
@@ -138,6 +163,44 @@ public class RuleTests : Play
         Drag("fiveBtn", -60);
         Assert.Equal("1", Find(Program).transform.GetChild(0).Find("countBtn/Text").GetComponent<Text>().text);
         Assert.False(Find(Program).transform.GetChild(0).Find("countBtn").GetComponent<Outline>().enabled);
+
+        DragCount five = Get<DragCount>(Select + "fiveBtn");
+        var pointer = new PointerEventData { position = new Vector2(0, 0) };
+        five.OnBeginDrag(pointer);
+        five.OnDrag(pointer);
+        pointer.position = new Vector2(0, -60);
+        five.OnDrag(pointer);
+        five.OnEndDrag(pointer);
+        Assert.Equal("1", Find(Program).transform.GetChild(0).Find("countBtn/Text").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void StartingAgainReplacesTheProgramStillPlaying()
+    {
+        Launch(("firstUserApp", 1), ("completeLevel", 2));
+        Enter(3);
+        Run("R", "R");
+        MsgCenter.Instance.Dispatch(AreaCode.UI, UIEvent.START_BTN, null);
+        Assert.Equal(new[] { 2, 2 }, Get<CodePanel>("Canvas/mainPanel/codePanel").RunList);
+        Wait(0.8f);
+        Assert.False(LevelCtrl.Instance.IsGameOver);
+        Wait(0.4f);
+        Assert.True(LevelCtrl.Instance.IsGameOver);
+    }
+
+    [Fact]
+    public void GuidingAgainClearsTheProgramAndShowsTheHiddenProp()
+    {
+        Launch(("firstUserApp", 1), ("completeLevel", 2));
+        Enter(3);
+        Drag("forwordBtn");
+        var hidden = new GameObject("33");
+        hidden.transform.parent = Find("Map/prop").transform;
+        hidden.SetActive(false);
+        MsgCenter.Instance.Dispatch(AreaCode.MAP, MapEvent.AGAIN_GUIDE, null);
+        Host.Frame();
+        Assert.True(hidden.activeSelf);
+        Assert.Equal(0, Find(Program).transform.childCount);
     }
 
     [Fact]

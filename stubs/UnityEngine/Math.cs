@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types (Vector2, Vector3, Quaternion, Color, Rect, Mathf): the members the game calls.
+// Stand-in for Unity's value types (Vector2, Vector3, Color, Rect, Mathf): the members the game calls.
 using System;
 
 namespace UnityEngine
@@ -31,12 +31,6 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Vector3 v && v == this;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
         public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
-    }
-
-    public struct Quaternion
-    {
-        public float x, y, z, w;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     }
 
     public struct Color

@@ -104,15 +104,6 @@ namespace UnityEngine
             set => localPosition = parentTransform == null ? value : value - parentTransform.position;
         }
 
-        public Quaternion rotation
-        {
-            get
-            {
-                double half = System.Math.PI * euler.z / 360;
-                return new Quaternion(0, 0, (float)System.Math.Sin(half), (float)System.Math.Cos(half));
-            }
-        }
-
         /// <summary>Setting the parent keeps the world position, as in Unity.</summary>
         public Transform parent
         {
