@@ -116,9 +116,9 @@ public class BigMapPanel : UIBase
         mainPanel.gameObject.SetActive(true);
 
         Dispatch(AreaCode.LEVEL, LevelEvent.INIT_MAP, gameId);
-        if (gameId == 1||gameId==2)
+        if (gameId == GameConst.NickLevel || gameId == GameConst.ShaorenLevel)
         {
-            Dispatch(AreaCode.UI, 11, null);
+            Dispatch(AreaCode.UI, UIEvent.SETACTIVEMASK, null);
 
         }
         Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");

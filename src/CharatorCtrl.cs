@@ -124,7 +124,7 @@ public class CharatorCtrl : CharactorBase
                 MaskRect.gameObject.SetActive(true);
                 HandImg.gameObject.SetActive(true);
 
-                Dispatch(0, 7, 1);
+                Dispatch(AreaCode.UI, UIEvent.SET_GUIDE_BTN, 1);
 
                 break;
 
@@ -302,22 +302,22 @@ public class CharatorCtrl : CharactorBase
                     // this moment.
                     movemsg.Change(currentMapId, 1, charatorDirection, currentMapPos);
                     //先发消息，找到下一个格子的具体位置，更新小车移动位置，然后移动
-                    Dispatch(6, 2, movemsg);
-                    Dispatch(0, 18, null);
+                    Dispatch(AreaCode.MAP, MapEvent.JUDGE_CAN_MOVE, movemsg);
+                    Dispatch(AreaCode.UI, UIEvent.HIGHLIGHTCODEMODULE, null);
                     break;
 
                 //右转弯
                 case 2:
                     ContrlDirection(true);
                     TurnRight();
-                    Dispatch(0, 18, null);
+                    Dispatch(AreaCode.UI, UIEvent.HIGHLIGHTCODEMODULE, null);
                     break;
 
                 //左转弯
                 case 3:
                     ContrlDirection(false);
                     TurnLeft();
-                    Dispatch(0, 18, null);
+                    Dispatch(AreaCode.UI, UIEvent.HIGHLIGHTCODEMODULE, null);
                     break;
             }
 
@@ -326,7 +326,7 @@ public class CharatorCtrl : CharactorBase
         }
 
         //用于发送停止火花消息
-        Dispatch(6, 7, currentMapId);
+        Dispatch(AreaCode.MAP, MapEvent.JUDGE_IF_ON_DSTI, currentMapId);
     }
 
     /// <summary>

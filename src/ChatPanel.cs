@@ -21,7 +21,7 @@ public class ChatPanel : UIBase
     Button ChangedBtn;
     void Awake()
     {
-        Bind(new int[] { 3, UIEvent.SEND_NEXT_GUIDE, UIEvent.CLOSE_CHATPANEL, 14 });
+        Bind(new int[] { UIEvent.BEGIN_CHAT, UIEvent.SEND_NEXT_GUIDE, UIEvent.CLOSE_CHATPANEL, UIEvent.JUST_CLOSE_CHATPANEL });
     }
     void Start()
     {
@@ -39,7 +39,7 @@ public class ChatPanel : UIBase
         SkipBtn.onClick.AddListener(() => 
         {
             isTxtAllShow = true;
-            Dispatch(AreaCode.UI, 15, null);
+            Dispatch(AreaCode.UI, UIEvent.SET_CHATID, null);
             Dispatch(AreaCode.UI, UIEvent.APPLY_NEXT_GUIDE, null);
             Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
             SkipBtn.gameObject.SetActive(false);
@@ -144,7 +144,7 @@ public class ChatPanel : UIBase
     {
         yield return new WaitForSeconds(4f);
         MaskRect.gameObject.SetActive(true);
-        Dispatch(0, 7, 0);
+        Dispatch(AreaCode.UI, UIEvent.SET_GUIDE_BTN, 0);
         this.gameObject.SetActive(false);
     }
 
@@ -156,15 +156,15 @@ public class ChatPanel : UIBase
         switch (eventCode)
         {
 
-            case 3:
+            case UIEvent.BEGIN_CHAT:
                 cfgs = new Dictionary<string, Chat>();
-                Dispatch(AreaCode.UI, 11, null);
-                if (LevelCtrl.Instance.CurrentLevel == 1)
+                Dispatch(AreaCode.UI, UIEvent.SETACTIVEMASK, null);
+                if (LevelCtrl.Instance.CurrentLevel == GameConst.NickLevel)
                 {
                     cfgs.Clear();
                     cfgs = ReadInfo.GetChat;
                 }
-                if (LevelCtrl.Instance.CurrentLevel == 2)
+                if (LevelCtrl.Instance.CurrentLevel == GameConst.ShaorenLevel)
                 {
                     cfgs.Clear();
                     cfgs = ReadInfo.GetChat2;
@@ -189,7 +189,7 @@ public class ChatPanel : UIBase
                 break;
 
 
-            case 14:
+            case UIEvent.JUST_CLOSE_CHATPANEL:
 
                 rolekuangImg.gameObject.SetActive(false);
                 roleImg.gameObject.SetActive(false);

@@ -124,7 +124,7 @@ public class LevelCtrl : LevelBase
         {
             case LevelEvent.INIT_MAP:
                 int id = (int)message;
-                Dispatch(0, 5, id);
+                Dispatch(AreaCode.UI, UIEvent.START_GUIDE, id);
                 InitGetMap(id);
                 SetPanel();
                 SetCodePanel(id);
@@ -186,9 +186,9 @@ public class LevelCtrl : LevelBase
     private void InitGetMap(int id)
     {
         ReadInfo.GetLevel.TryGetValue(id.ToString(), out level);//获取关卡信息
-        Dispatch(6, MapEvent.INIT_BASE_MAP, level.BaseMapInt);//初始化地图地块
-        Dispatch(6, MapEvent.INIT_PROP_MAP, level.PropMapInt);//初始化道具图
-        Dispatch(7, MapEvent.JUDGE_IF_ON_DSTI, level.initDirection);
+        Dispatch(AreaCode.MAP, MapEvent.INIT_BASE_MAP, level.BaseMapInt);//初始化地图地块
+        Dispatch(AreaCode.MAP, MapEvent.INIT_PROP_MAP, level.PropMapInt);//初始化道具图
+        Dispatch(AreaCode.CHARACTOR, CharatorEvent.INIT_CAR_DIRECTION, level.initDirection);
 
         GuidePanel.GetComponent<GuidePanel>().btn_i = 0;
         GuidePanel.GetComponent<GuidePanel>().chatId = 1;

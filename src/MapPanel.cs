@@ -107,7 +107,7 @@ public class MapPanel : MapBase
     /// </summary>
     private void AgainGuide()
     {
-        Dispatch(0, MapEvent.CLEAR_MAP, null);
+        Dispatch(AreaCode.UI, UIEvent.CLEAR_CODE, null);
         transform.Find("prop/33").gameObject.SetActive(true);
     }
 
@@ -180,7 +180,7 @@ public class MapPanel : MapBase
                     }
                     //发送引导信息给选择面板
                     movetomsg.Change(true, vector + new Vector3(1.77f, 0, 0));
-                    Dispatch(7, 1, movetomsg);
+                    Dispatch(AreaCode.CHARACTOR, CharatorEvent.CAN_MOVE, movetomsg);
                     
                 }
                 else
@@ -225,7 +225,7 @@ public class MapPanel : MapBase
                     }
                     //发送引导信息给选择面板
                     movetomsg.Change(true, vector + new Vector3(0, -1.77f, 0));
-                    Dispatch(7, 1, movetomsg);
+                    Dispatch(AreaCode.CHARACTOR, CharatorEvent.CAN_MOVE, movetomsg);
 
                 }
                 else
@@ -271,7 +271,7 @@ public class MapPanel : MapBase
 
                     //发送引导信息给选择面板
                     movetomsg.Change(true, vector + new Vector3(-1.77f, 0, 0));
-                    Dispatch(7, 1, movetomsg);
+                    Dispatch(AreaCode.CHARACTOR, CharatorEvent.CAN_MOVE, movetomsg);
                 }
                 else
                 {
@@ -316,7 +316,7 @@ public class MapPanel : MapBase
 
                     //发送引导信息给选择面板
                     movetomsg.Change(true, vector + new Vector3(0, 1.77f, 0));
-                    Dispatch(7, 1, movetomsg);
+                    Dispatch(AreaCode.CHARACTOR, CharatorEvent.CAN_MOVE, movetomsg);
                 }
                 else
                 {
@@ -351,7 +351,7 @@ public class MapPanel : MapBase
 
         StartCoroutine(over());
 
-        Dispatch(3, 2, "win");//发送音效
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_BG_AUDIO, "win");//发送音效
 
     }
 
@@ -371,9 +371,9 @@ public class MapPanel : MapBase
         {
             LosePanel.gameObject.SetActive(true);
             //游戏失败结算结果出口
-            Dispatch(0, 8, loseId);
+            Dispatch(AreaCode.UI, UIEvent.GAMELOSE, loseId);
 
-            Dispatch(3, 2, "fail");
+            Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_BG_AUDIO, "fail");
             LevelCtrl.Instance.IsGameOver = true;
         }
     }
@@ -385,7 +385,7 @@ public class MapPanel : MapBase
     IEnumerator ContrlMaskRect()
     {
         yield return new WaitForSeconds(1);
-        Dispatch(7, 6, null);
+        Dispatch(AreaCode.CHARACTOR, CharatorEvent.CONTRL_MaskRect, null);
     }
 
     /// <summary>
@@ -397,7 +397,7 @@ public class MapPanel : MapBase
         yield return new WaitForSeconds(2);
         resultPanel.gameObject.SetActive(true);
 
-        Dispatch(0, 2, null);
+        Dispatch(AreaCode.UI, UIEvent.GAMEOVER, null);
     }
 
     /// <summary>
@@ -477,7 +477,7 @@ public class MapPanel : MapBase
                 case "6"://终点
                     go.GetComponent<SpriteRenderer>().sprite = null;
                     go.GetComponent<MapUnit>().propType = 6;
-                    Dispatch(7, 5, go.transform.localPosition);
+                    Dispatch(AreaCode.CHARACTOR, CharatorEvent.SEND_INIT_POS, go.transform.localPosition);
                     break;
                 default:
                     break;

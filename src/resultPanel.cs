@@ -21,8 +21,7 @@ public class resultPanel : UIBase
     }
     void Awake()
     {
-        // Code 2 is the only event Execute handles.
-        Bind(new int[] { 2 });
+        Bind(new int[] { UIEvent.GAMEOVER });
     }
 
     // Use this for initialization
@@ -68,7 +67,7 @@ public class resultPanel : UIBase
         switch (eventCode)
         {
 
-            case 2:
+            case UIEvent.GAMEOVER:
 
                 RuningMaskPanel.gameObject.SetActive(false);
                 // GameOver runs before the increment, so its star checks see the number of the
@@ -76,7 +75,7 @@ public class resultPanel : UIBase
                 GameOver();
                 LevelCtrl.Instance.CurrentLevel++;
                 LevelCtrl.Instance.CompleteLevel++;
-                Dispatch(AreaCode.UI, 19, null);
+                Dispatch(AreaCode.UI, UIEvent.RECOVER_BTN, null);
 
                 break;
         }
@@ -121,14 +120,14 @@ public class resultPanel : UIBase
     private void ExitClick()
     {
 
-        Dispatch(AreaCode.AUDIO, 0, "click");
-        Dispatch(AreaCode.MAP, 4, null);
-        Dispatch(AreaCode.UI, 4, null);
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
+        Dispatch(AreaCode.MAP, MapEvent.CLEAR_MAP, null);
+        Dispatch(AreaCode.UI, UIEvent.CLEAR_CODE, null);
         transform.parent.gameObject.SetActive(false);
         // Expects a BigMapPanel that is a sibling of this panel's parent.
         transform.parent.parent.Find("BigMapPanel").gameObject.SetActive(true);
         gameObject.SetActive(false);
-        Dispatch(AreaCode.UI, 17, null);
+        Dispatch(AreaCode.UI, UIEvent.ENTER_BIGMAP, null);
 
     }
     //下一个游戏关
@@ -140,23 +139,23 @@ public class resultPanel : UIBase
         {
             return;
         }
-        Dispatch(AreaCode.AUDIO, 0, "click");
-        Dispatch(AreaCode.MAP, 4, null);
-        Dispatch(AreaCode.UI, 4, null);
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
+        Dispatch(AreaCode.MAP, MapEvent.CLEAR_MAP, null);
+        Dispatch(AreaCode.UI, UIEvent.CLEAR_CODE, null);
         gameObject.SetActive(false);
-        Dispatch(AreaCode.LEVEL, 2, LevelCtrl.Instance.CurrentLevel);
+        Dispatch(AreaCode.LEVEL, LevelEvent.INIT_MAP, LevelCtrl.Instance.CurrentLevel);
 
     }
     //再试一次
     private void RestartClick()
     {
 
-        Dispatch(AreaCode.AUDIO, 0, "click");
+        Dispatch(AreaCode.AUDIO, AudioEvent.PLAY_EFFECT_AUDIO, "click");
         // Undoes the increment made at game over, so the same level is loaded again.
         LevelCtrl.Instance.CurrentLevel--;
-        Dispatch(AreaCode.MAP, 4, null);
-        Dispatch(AreaCode.UI, 4, null);
+        Dispatch(AreaCode.MAP, MapEvent.CLEAR_MAP, null);
+        Dispatch(AreaCode.UI, UIEvent.CLEAR_CODE, null);
         gameObject.SetActive(false);
-        Dispatch(AreaCode.LEVEL, 2, LevelCtrl.Instance.CurrentLevel);
+        Dispatch(AreaCode.LEVEL, LevelEvent.INIT_MAP, LevelCtrl.Instance.CurrentLevel);
     }
 }
