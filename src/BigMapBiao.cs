@@ -10,11 +10,11 @@ public class BigMapBiao : MonoBehaviour {
         // completion calls Start again.
         SequenceTool.AddBaseLocalMove(base.transform, new Vector3(0, 100, 0.0f), 0.5f).OnComplete(() =>
         {
-            test();
+            moveDown();
         });
     }
 
-    void test()
+    void moveDown()
     {
         SequenceTool.AddBaseLocalMove(base.transform, new Vector3(0, -100, 0.0f), 0.5f).OnComplete(() =>
        {

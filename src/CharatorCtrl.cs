@@ -292,9 +292,9 @@ public class CharatorCtrl : CharactorBase
         {
             // 0 moves forward, 2 turns right and 3 turns left; any other code only waits one
             // carSpeed.
-            int dre = moveQueue.Dequeue();
+            int moveId = moveQueue.Dequeue();
 
-            switch (dre)
+            switch (moveId)
             {
                 //前进                
                 case 0:

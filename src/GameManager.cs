@@ -25,12 +25,9 @@ public class CustomArrays
     {
         Array = new float[4];
     }
-    /// <summary>
-    /// The parameter is the array length, not an index.
-    /// </summary>
-    public CustomArrays(int index)
+    public CustomArrays(int length)
     {
-        Array = new float[index];
+        Array = new float[length];
     }
 
 }

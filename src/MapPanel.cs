@@ -81,15 +81,15 @@ public class MapPanel : MapBase
     {
         bool isHaveLast = false;
 
-        GameObject propMap = transform.Find("prop").gameObject;
+        GameObject prop = transform.Find("prop").gameObject;
 
-        for (int i = 0; i < propMap.transform.childCount; i++)
+        for (int i = 0; i < prop.transform.childCount; i++)
         {
-            if (propMap.transform.GetChild(i).name == id)
+            if (prop.transform.GetChild(i).name == id)
             {
                 isHaveLast = true;//判断这个子点存在
 
-                if (propMap.transform.GetChild(i).GetComponent<MapUnit>().propType != 5)
+                if (prop.transform.GetChild(i).GetComponent<MapUnit>().propType != 5)
                 {
                     GameLose(1);
                 }
@@ -119,10 +119,10 @@ public class MapPanel : MapBase
             Destroy(prop.transform.GetChild(i).gameObject);
         }
 
-        GameObject batk = transform.Find("base").gameObject;
-        for (int i = 0; i < batk.transform.childCount; i++)
+        GameObject baseObj = transform.Find("base").gameObject;
+        for (int i = 0; i < baseObj.transform.childCount; i++)
         {
-            Destroy(batk.transform.GetChild(i).gameObject);
+            Destroy(baseObj.transform.GetChild(i).gameObject);
         }
     }
 
@@ -345,7 +345,7 @@ public class MapPanel : MapBase
         //判断是否是最后一步
         if (!isLastStep.Invoke())
         {
-            StartCoroutine(lstSteptor());
+            StartCoroutine(notLastStepLose());
             return;
         }
 
@@ -356,7 +356,7 @@ public class MapPanel : MapBase
     }
 
     //未在最后一步到达终点，判定失败
-    IEnumerator lstSteptor()
+    IEnumerator notLastStepLose()
     {
         yield return new WaitForSeconds(0.5f);
         GameLose(6);
@@ -411,14 +411,14 @@ public class MapPanel : MapBase
         propMap = new int[strPropArray.Length, strPropArray.Length];//设置道具地图的宽高
         for (int i = 0; i < strPropArray.Length; i++)
         {
-            string[] _t = strPropArray[i].Split(',');//去除“，”
+            string[] cells = strPropArray[i].Split(',');//去除“，”
 
-            for (int j = 0; j < _t.Length; j++)
+            for (int j = 0; j < cells.Length; j++)
             {
-                propMap[i, j] = System.Convert.ToInt32(_t[j].ToString());
+                propMap[i, j] = System.Convert.ToInt32(cells[j].ToString());
 
                 //根据不同道具生成不同对象
-                InstanPropUnit(j, i, _t[j]);
+                InstanPropUnit(j, i, cells[j]);
             }
         }
     }
@@ -426,10 +426,10 @@ public class MapPanel : MapBase
     /// <summary>
     /// 生成道具趴图
     /// </summary>
+    /// <param name="column">列数</param>
     /// <param name="row">行数</param>
-    /// <param name="line">列数</param>
     /// <param name="str">“0”为空白趴图，其他为地块</param>
-    private void InstanPropUnit(int row, int line, string str)
+    private void InstanPropUnit(int column, int row, string str)
     {
         //实例化道具趴图预设体
         GameObject go_mapUnit = Resources.Load<GameObject>("prefabs/mapUnit");
@@ -441,14 +441,14 @@ public class MapPanel : MapBase
             go.transform.parent = transform.Find("prop");
 
             //设定坐标等信息
-            go.transform.localPosition = new Vector3(-4.43f + row * 1.77f, 4.15f - 1.77f * line, 0);
+            go.transform.localPosition = new Vector3(-4.43f + column * 1.77f, 4.15f - 1.77f * row, 0);
             go.transform.localEulerAngles = new Vector3(0, 0, 0);
             go.transform.localScale = new Vector3(1, 1, 1);
 
             go.GetComponent<SpriteRenderer>().sortingOrder = 11;
 
-            go.GetComponent<MapUnit>().unitPosId = line.ToString() + row.ToString();
-            go.transform.name = line.ToString() + row.ToString();
+            go.GetComponent<MapUnit>().unitPosId = row.ToString() + column.ToString();
+            go.transform.name = row.ToString() + column.ToString();
 
             //根据不同的道具，设定不同的周围信息
             switch (str)
@@ -495,14 +495,14 @@ public class MapPanel : MapBase
         baseMap = new int[strbaseArray.Length, strbaseArray.Length];
         for (int i = 0; i < strbaseArray.Length; i++)
         {
-            string[] _t = strbaseArray[i].Split(',');//去除“，”
+            string[] cells = strbaseArray[i].Split(',');//去除“，”
 
-            for (int j = 0; j < _t.Length; j++)
+            for (int j = 0; j < cells.Length; j++)
             {
-                baseMap[i, j] = System.Convert.ToInt32(_t[j].ToString());
+                baseMap[i, j] = System.Convert.ToInt32(cells[j].ToString());
 
                 //根据不同基地图块生成不同地块
-                InstanBaseUnit(j, i, _t[j]);
+                InstanBaseUnit(j, i, cells[j]);
             }
         }
     }
@@ -510,10 +510,10 @@ public class MapPanel : MapBase
     /// <summary>
     /// 生成基地图块
     /// </summary>
+    /// <param name="column">列数</param>
     /// <param name="row">行数</param>
-    /// <param name="line">列数</param>
     /// <param name="str"></param>
-    private void InstanBaseUnit(int row, int line, string str)
+    private void InstanBaseUnit(int column, int row, string str)
     {
         //实例化基地图趴图预设体
         GameObject go_mapUnit = Resources.Load<GameObject>("prefabs/mapUnit");
@@ -522,12 +522,12 @@ public class MapPanel : MapBase
         go.transform.parent = transform.Find("base");
 
         //设定坐标等信息
-        go.transform.localPosition = new Vector3(-4.43f + row * 1.77f, 4.15f - 1.77f * line, 0);
+        go.transform.localPosition = new Vector3(-4.43f + column * 1.77f, 4.15f - 1.77f * row, 0);
         go.transform.localEulerAngles = new Vector3(0, 0, 0);
         go.transform.localScale = new Vector3(1, 1, 1);
 
-        go.GetComponent<MapUnit>().unitPosId = line.ToString() + row.ToString();
-        go.transform.name = line.ToString() + row.ToString();
+        go.GetComponent<MapUnit>().unitPosId = row.ToString() + column.ToString();
+        go.transform.name = row.ToString() + column.ToString();
 
         //根据不同的道具，设定不同的周围信息
         switch (str)

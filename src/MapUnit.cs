@@ -23,11 +23,11 @@ public class MapUnit : MonoBehaviour
 
         SequenceTool.AddBaseLocalMove(transform, new Vector3(0, 0.2f, 0), 0.5f).OnComplete(() => 
         {
-            test();
+            propAnimDown();
         });
     }
 
-    private void test()
+    private void propAnimDown()
     {
         SequenceTool.AddBaseLocalMove(transform, new Vector3(0, -0.2f, 0), 0.5f).OnComplete(() => 
         {
