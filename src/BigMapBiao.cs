@@ -8,7 +8,7 @@ public class BigMapBiao : MonoBehaviour {
 
         // Bobs up 100 then down 100, 0.5 seconds each way, forever, because the second tween's
         // completion calls Start again.
-        SequenceTool.AddBaseLocalMove(base.transform, new Vector3(0, 100, 0.0f), 0.5f).OnComplete(() =>
+        SequenceTool.AddBaseLocalMove(transform, new Vector3(0, 100, 0.0f), 0.5f).OnComplete(() =>
         {
             moveDown();
         });
@@ -16,7 +16,7 @@ public class BigMapBiao : MonoBehaviour {
 
     void moveDown()
     {
-        SequenceTool.AddBaseLocalMove(base.transform, new Vector3(0, -100, 0.0f), 0.5f).OnComplete(() =>
+        SequenceTool.AddBaseLocalMove(transform, new Vector3(0, -100, 0.0f), 0.5f).OnComplete(() =>
        {
            Start();
        });

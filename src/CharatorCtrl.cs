@@ -148,7 +148,7 @@ public class CharatorCtrl : CharactorBase
                 {                   
                     Caution.gameObject.SetActive(true);
                     // Placed 1.5 right of and 4 above the child New Sprite, in world space.
-                    Caution.transform.position = new Vector3(base.transform.Find("New Sprite").transform.position.x + 1.5f, base.transform.Find("New Sprite").transform.position.y + 4, 0);
+                    Caution.transform.position = new Vector3(transform.Find("New Sprite").transform.position.x + 1.5f, transform.Find("New Sprite").transform.position.y + 4, 0);
                 }
                 if (active == 0)
                 {

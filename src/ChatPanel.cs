@@ -169,7 +169,7 @@ public class ChatPanel : UIBase
                     cfgs.Clear();
                     cfgs = ReadInfo.GetChat2;
                 }
-                cfgs.TryGetValue(1.ToString(), out chat_1);
+                cfgs.TryGetValue("1", out chat_1);
                 ContinueChatBtn(chat_1);
                 SkipBtn.gameObject.SetActive(true);
                 break;

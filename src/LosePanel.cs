@@ -40,7 +40,7 @@ public class LosePanel : UIBase
         canvas = GameObject.FindWithTag("Canvas").GetComponent<Canvas>();
         cautionImg.gameObject.SetActive(true);
 
-        Dispatch(AreaCode.ART, ArtEvent.FrameAnim, (object)1);
+        Dispatch(AreaCode.ART, ArtEvent.FrameAnim, 1);
         Vector2 v;
 
         RectTransformUtility.ScreenPointToLocalPointInRectangle(

@@ -68,8 +68,7 @@ public class MapPanel : MapBase
                 break;
 
             case MapEvent.JUDGE_IF_ON_DSTI:
-                string strId_1 = message.ToString();
-                LastStepJuage(strId_1);
+                LastStepJuage(message.ToString());
                 break;
 
             default:
@@ -415,7 +414,7 @@ public class MapPanel : MapBase
 
             for (int j = 0; j < cells.Length; j++)
             {
-                propMap[i, j] = System.Convert.ToInt32(cells[j].ToString());
+                propMap[i, j] = System.Convert.ToInt32(cells[j]);
 
                 //根据不同道具生成不同对象
                 InstanPropUnit(j, i, cells[j]);
@@ -499,7 +498,7 @@ public class MapPanel : MapBase
 
             for (int j = 0; j < cells.Length; j++)
             {
-                baseMap[i, j] = System.Convert.ToInt32(cells[j].ToString());
+                baseMap[i, j] = System.Convert.ToInt32(cells[j]);
 
                 //根据不同基地图块生成不同地块
                 InstanBaseUnit(j, i, cells[j]);

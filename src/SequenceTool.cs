@@ -374,15 +374,7 @@ public static class SequenceTool
     public static Tweener AddSinglePath(this RectTransform my, Vector2[] points, float DurationTime, bool IsLockTime = true)
     {
         float number = points[0].x;
-        Func<float> getter = () =>
-        {
-            return number;
-        };
-        Action<float> setter = (x) =>
-        {
-            number = x;
-        };
-        return DOTween.To(() => getter(), x => setter(x), points[2].x, DurationTime).SetEase(Ease.InQuint).OnUpdate(
+        return DOTween.To(() => number, x => number = x, points[2].x, DurationTime).SetEase(Ease.InQuint).OnUpdate(
           ()=> 
           my.anchoredPosition = new Vector2(number, Calculate(number, points))
             ).SetUpdate(IsLockTime)
