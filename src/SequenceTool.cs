@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using static SequenceTool;
 
 /// <summary>
 /// 为dotween 添加额外效果
