@@ -132,11 +132,11 @@ public class MapPanel : MapBase
     /// <param name="msg"></param>
     private void JudgeCanMove(moveMsg msg)
     {
-        char[] charroot = msg.mapUnitId.ToCharArray();
+        char[] idChars = msg.mapUnitId.ToCharArray();
 
         //根据id的两位数字确定坐标i和j
-        int i = System.Convert.ToInt32(charroot[0].ToString());
-        int j = System.Convert.ToInt32(charroot[1].ToString());
+        int i = System.Convert.ToInt32(idChars[0].ToString());
+        int j = System.Convert.ToInt32(idChars[1].ToString());
 
         int direction = msg.direction;
 

@@ -7,7 +7,7 @@ public class ObjectParser {
         return JsonReader.Deserialize<T>(json);
     }
     //对象转字符串
-    public static string object2json(object json) {
-        return JsonWriter.Serialize(json);
+    public static string object2json(object obj) {
+        return JsonWriter.Serialize(obj);
     }
 }

@@ -22,14 +22,14 @@ public class ReadInfo: CacheData
     {
         get
         {
-            Dictionary<string, Chat> level = getRAMData<Dictionary<string, Chat>>("chatTxt1");
+            Dictionary<string, Chat> chats = getRAMData<Dictionary<string, Chat>>("chatTxt1");
 
-            if (level == null)
+            if (chats == null)
             {
-                level = ObjectParser.json2object<Dictionary<string, Chat>>(loadCfgRes("chatTxt1"));
-                saveRAMData("chatTxt1", level);
+                chats = ObjectParser.json2object<Dictionary<string, Chat>>(loadCfgRes("chatTxt1"));
+                saveRAMData("chatTxt1", chats);
             }
-            return level;
+            return chats;
         }
     }
 
@@ -37,14 +37,14 @@ public class ReadInfo: CacheData
     {
         get
         {
-            Dictionary<string, Chat> level = getRAMData<Dictionary<string, Chat>>("chatTxt2");
+            Dictionary<string, Chat> chats = getRAMData<Dictionary<string, Chat>>("chatTxt2");
 
-            if (level == null)
+            if (chats == null)
             {
-                level = ObjectParser.json2object<Dictionary<string, Chat>>(loadCfgRes("chatTxt2"));
-                saveRAMData("chatTxt2", level);
+                chats = ObjectParser.json2object<Dictionary<string, Chat>>(loadCfgRes("chatTxt2"));
+                saveRAMData("chatTxt2", chats);
             }
-            return level;
+            return chats;
         }
     }
 

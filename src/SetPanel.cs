@@ -26,7 +26,7 @@ public class SetPanel : UIBase
     private Button PrivacyPolicyBtn;
     private Image ShowImg;
     private Text showtxt;
-    private TextAsset testTxt;     //声明TextAsset类型
+    private TextAsset policyTxt;     //声明TextAsset类型
     private Button showImgcloseBtn;
 
     private Image image1;
@@ -205,11 +205,11 @@ public class SetPanel : UIBase
         {
             showtxt.text = "";
             //实例化TextAsset对象
-            testTxt = Resources.Load<TextAsset>("file/UserAgreement");
+            policyTxt = Resources.Load<TextAsset>("file/UserAgreement");
             ShowImg.gameObject.SetActive(true);
-            showtxt.text = testTxt.text;
+            showtxt.text = policyTxt.text;
             ShowImg.transform.Find("titleTxt").GetComponent<Text>().text = "《用户协议》";
-            int height = (((testTxt.text.Length / 10) + 1) * 17);
+            int height = (((policyTxt.text.Length / 10) + 1) * 17);
             showtxt.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(showtxt.transform.parent.GetComponent<RectTransform>().sizeDelta.x, height + 133);
             showtxt.transform.parent.GetComponent<RectTransform>().localPosition = new UnityEngine.Vector3(showtxt.transform.parent.GetComponent<RectTransform>().localPosition.x, 0, 0);
             showtxt.GetComponent<RectTransform>().sizeDelta = new Vector2(showtxt.GetComponent<RectTransform>().sizeDelta.x, height);
@@ -227,11 +227,11 @@ public class SetPanel : UIBase
         {
             showtxt.text = "";
             //实例化TextAsset对象
-            testTxt = Resources.Load<TextAsset>("file/PrivacyPolicy");
+            policyTxt = Resources.Load<TextAsset>("file/PrivacyPolicy");
             ShowImg.gameObject.SetActive(true);
-            showtxt.text = testTxt.text;
+            showtxt.text = policyTxt.text;
             ShowImg.transform.Find("titleTxt").GetComponent<Text>().text = "《隐私保护指引》";
-            int height = (((testTxt.text.Length / 10) + 1) * 17);
+            int height = (((policyTxt.text.Length / 10) + 1) * 17);
             showtxt.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(showtxt.transform.parent.GetComponent<RectTransform>().sizeDelta.x, height + 133);
             showtxt.transform.parent.GetComponent<RectTransform>().localPosition = new UnityEngine.Vector3(showtxt.transform.parent.GetComponent<RectTransform>().localPosition.x, 0, 0);
             showtxt.GetComponent<RectTransform>().sizeDelta = new Vector2(showtxt.GetComponent<RectTransform>().sizeDelta.x, height);
